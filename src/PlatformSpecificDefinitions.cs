@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PlatformSpecificDefinitions : MonoBehaviour
+{
+    public static Platform platform;
+
+    public void Start()
+    {
+        PlatformSpecificDefinitions.platform = Platform.Ouya;
+    }
+}
