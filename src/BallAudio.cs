@@ -100,7 +100,7 @@ public class BallAudio : MonoBehaviour
         return null;
     }
 
-    public void PlayAmbientSounds(float volume)
+    public void PlayAmbientSounds(float volume = 1f)
     {
         this.ambientPlaying = true;
         this.playDrums = true;
