@@ -48,6 +48,7 @@ namespace UnityEngine
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
             copy.isAsset = false;
+            PlayerLoop.version++;
             PlayerLoop.Refresh(copy);
             return map[original];
         }
@@ -56,6 +57,12 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t) { if (obj) PlayerLoop.QueueDestroy(obj, Time.time + t); }
         public static void DestroyImmediate(Object obj) { if (obj) PlayerLoop.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj) { }
+
+        /// <summary>The components of this type on active objects in the scene.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            return PlayerLoop.All<T>().Where(c => c.gameObject.activeInHierarchy).ToArray();
+        }
     }
 
     /// <summary>Copies a component's serialised fields the way the engine's prefab copy does.</summary>
@@ -125,6 +132,7 @@ namespace UnityEngine
             transform = rect ? new RectTransform() : new Transform();
             Attach(transform);
             PlayerLoop.roots.Add(this);
+            PlayerLoop.version++;
             foreach (Type t in types) if (t != typeof(RectTransform) && t != typeof(Transform)) AddComponent(t);
         }
 
@@ -152,6 +160,7 @@ namespace UnityEngine
             c.gameObject = this;
             c.name = name;
             components.Add(c);
+            PlayerLoop.version++;
         }
 
         public Component AddComponent(Type t)
@@ -305,6 +314,7 @@ namespace UnityEngine
             parentValue = p;
             if (p != null) p.children.Add(this);
             else if (!destroyed) PlayerLoop.roots.Add(gameObject);
+            PlayerLoop.version++;
         }
 
         public void SetSiblingIndex(int i)

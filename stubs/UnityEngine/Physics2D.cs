@@ -117,8 +117,8 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            var all = PlayerLoop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
-            var bodies = PlayerLoop.AllObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody2D>()).Where(r => r != null).ToList();
+            var all = PlayerLoop.All<Collider2D>().Where(Live).ToList();
+            var bodies = PlayerLoop.All<Rigidbody2D>().Where(r => r.gameObject.activeInHierarchy).ToList();
             var now = new HashSet<Tuple<Collider2D, Collider2D>>();
             var triggerPairs = new HashSet<Tuple<Collider2D, Collider2D>>();
 

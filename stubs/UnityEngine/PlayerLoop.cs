@@ -23,13 +23,15 @@ namespace UnityEngine
         public static bool quitRequested;
 
         /// <summary>Marks a root object as a prefab: kept out of the scene, only ever copied.</summary>
-        public static GameObject MakePrefab(GameObject g) { g.isAsset = true; Refresh(g); return g; }
+        public static GameObject MakePrefab(GameObject g) { g.isAsset = true; version++; Refresh(g); return g; }
 
         public static void Reset()
         {
             foreach (GameObject g in roots.ToArray()) DestroyNow(g);
             roots.Clear();
             behaviours.Clear();
+            sorted = null;
+            version++;
             destroyQueue.Clear();
             fixedAccumulator = 0;
             quitRequested = false;
@@ -39,18 +41,39 @@ namespace UnityEngine
             EventSystems.EventSystem.current = null;
         }
 
-        internal static IEnumerable<GameObject> AllObjects()
+        /// <summary>Bumped whenever objects or components come, go or move, to drop the caches.</summary>
+        internal static int version;
+        static int cachedVersion = -1;
+        static List<GameObject> cachedObjects;
+        static readonly Dictionary<Type, Array> cachedComponents = new Dictionary<Type, Array>();
+
+        /// <summary>Every object in the scene, active or not, parents before children.</summary>
+        internal static List<GameObject> AllObjects()
         {
-            var stack = new Stack<Transform>(roots.Select(r => r.transform).Reverse());
+            if (cachedVersion == version) return cachedObjects;
+            cachedComponents.Clear();
+            cachedObjects = new List<GameObject>();
+            var stack = new Stack<Transform>(roots.Where(r => !r.isAsset).Select(r => r.transform).Reverse());
             while (stack.Count > 0)
             {
                 Transform t = stack.Pop();
-                yield return t.gameObject;
+                cachedObjects.Add(t.gameObject);
                 for (int i = t.children.Count - 1; i >= 0; i--) stack.Push(t.children[i]);
             }
+            cachedVersion = version;
+            return cachedObjects;
         }
 
-        internal static void Register(MonoBehaviour b) { behaviours.Add(b); }
+        /// <summary>Every component of this type in the scene, active or not.</summary>
+        internal static T[] All<T>()
+        {
+            List<GameObject> objects = AllObjects();
+            Array a;
+            if (!cachedComponents.TryGetValue(typeof(T), out a)) cachedComponents[typeof(T)] = a = objects.SelectMany(g => g.GetComponents<T>()).ToArray();
+            return (T[])a;
+        }
+
+        internal static void Register(MonoBehaviour b) { behaviours.Add(b); sorted = null; }
 
         internal static MethodInfo Message(Type t, string name)
         {
@@ -126,9 +149,11 @@ namespace UnityEngine
                 if (b.awoken) Send(b, "OnDestroy");
                 b.StopAllCoroutines();
                 behaviours.Remove(b);
+                sorted = null;
             }
             comp.destroyed = true;
             if (!(comp is Transform)) comp.gameObject.components.Remove(comp);
+            version++;
         }
 
         static readonly Dictionary<Type, int> orders = new Dictionary<Type, int>();
@@ -143,7 +168,12 @@ namespace UnityEngine
             return o;
         }
 
-        static MonoBehaviour[] Live() { return behaviours.Where(b => b.onEnableCalled && !b.destroyed).OrderBy(Order).ToArray(); }
+        static MonoBehaviour[] sorted;
+        static MonoBehaviour[] Live()
+        {
+            if (sorted == null) sorted = behaviours.OrderBy(Order).ToArray();
+            return sorted.Where(b => b.onEnableCalled && !b.destroyed).ToArray();
+        }
 
         static void RunStarts()
         {

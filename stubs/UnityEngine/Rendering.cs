@@ -22,7 +22,7 @@ namespace UnityEngine
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public static Camera main { get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera") && c.isActiveAndEnabled); } }
-        public static Camera[] allCameras { get { return PlayerLoop.AllObjects().SelectMany(g => g.GetComponents<Camera>()).ToArray(); } }
+        public static Camera[] allCameras { get { return PlayerLoop.All<Camera>(); } }
 
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {

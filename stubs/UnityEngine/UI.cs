@@ -53,6 +53,7 @@ namespace UnityEngine.EventSystems
         }
     }
 
+    [DefaultExecutionOrder(-1000)]
     public class EventSystem : UIBehaviour
     {
         public static EventSystem current;
@@ -82,7 +83,7 @@ namespace UnityEngine.EventSystems
             GameObject g = eventSystem.currentSelectedGameObject;
             if (g == null || !Input.GetButtonDown("Submit")) return;
             UnityEngine.UI.Button b = g.GetComponent<UnityEngine.UI.Button>();
-            if (b != null && b.IsInteractable()) b.onClick.Invoke();
+            if (b != null && b.isActiveAndEnabled && b.IsInteractable()) b.onClick.Invoke();
         }
     }
 }
