@@ -165,14 +165,17 @@ public static class Host
     {
         GameController game = GameController.instance;
         if (game != null && shownState != game.state) { shownState = game.state; Print("State: " + game.state); }
+        var visible = new HashSet<Text>();
         foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
         {
+            if (!Visible(t) || string.IsNullOrEmpty(t.text)) continue;
+            visible.Add(t);
             string before;
-            shownTexts.TryGetValue(t, out before);
-            if (!Visible(t) || string.IsNullOrEmpty(t.text) || before == t.text) continue;
+            if (shownTexts.TryGetValue(t, out before) && before == t.text) continue;
             shownTexts[t] = t.text;
             Print("[" + t.transform.parent.gameObject.name + "/" + t.gameObject.name + "] " + t.text);
         }
+        foreach (Text gone in shownTexts.Keys.Where(t => !visible.Contains(t)).ToList()) shownTexts.Remove(gone);
         GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
         if (selected != shownSelection)
         {

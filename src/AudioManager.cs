@@ -72,7 +72,7 @@ public class AudioManager : MonoBehaviour
 
     public void PlayLeave()
     {
-        this.interfaceAudioSource.PlayOneShot(this.joinClip);
+        this.interfaceAudioSource.PlayOneShot(this.leaveClip);
     }
 
     public void PlayMenuMusic()
