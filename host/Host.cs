@@ -189,6 +189,13 @@ public static class Host
         if (shown != shownIcons) { shownIcons = shown; if (shown != "") Print("Modifiers: " + shown); }
     }
 
+    /// <summary>The label of the selected menu entry.</summary>
+    public static string SelectedLabel()
+    {
+        GameObject g = EventSystem.current.currentSelectedGameObject;
+        return g != null ? Describe(g) : null;
+    }
+
     static string Describe(GameObject g)
     {
         Text label = g.GetComponentsInChildren<Text>(true).FirstOrDefault();
