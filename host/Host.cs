@@ -21,6 +21,7 @@ public static class Host
     static GameController.State? shownState;
     static GameObject shownSelection;
     static string shownIcons = "";
+    static TouchScreenKeyboard shownKeyboard;
 
     static void Print(string line) { output.WriteLine(line); }
 
@@ -34,6 +35,7 @@ public static class Host
         OuyaSDK.reset();
         for (int i = 0; i < 4; i++) { pads[i] = new GamePadState { IsConnected = true }; GamePad.SetState((PlayerIndex)i, pads[i]); }
         shownTexts.Clear(); shownState = null; shownSelection = null; shownIcons = "";
+        TouchScreenKeyboard.current = shownKeyboard = null;
         Debug.output = line => Print("Log: " + line);
         AudioSource.played = (source, clip, volume) => Print("Sound: " + clip.name);
         Scene.Build();
@@ -181,6 +183,11 @@ public static class Host
         {
             shownSelection = selected;
             if (selected != null) Print("Selected: " + Describe(selected));
+        }
+        if (TouchScreenKeyboard.current != shownKeyboard)
+        {
+            shownKeyboard = TouchScreenKeyboard.current;
+            Print("Keyboard: type a name (type TEXT)");
         }
         CurrentModifiersUI icons = CurrentModifiersUI.instance;
         string shown = icons != null && icons.canvas.enabled

@@ -47,7 +47,7 @@ public class OuyaSDK
     static readonly List<IRequestPurchaseListener> purchaseListeners = new List<IRequestPurchaseListener>();
     static readonly List<IRequestReceiptsListener> receiptsListeners = new List<IRequestReceiptsListener>();
     static readonly List<Receipt> receipts = new List<Receipt>();
-    static readonly List<Action> fromServer = new List<Action>();
+    static readonly List<KeyValuePair<int, Action>> fromServer = new List<KeyValuePair<int, Action>>();
     static Courier courier;
 
     /// <summary>Delivers the server's answers on the frame after the request.</summary>
@@ -55,16 +55,16 @@ public class OuyaSDK
     {
         void Update()
         {
-            Action[] due = fromServer.ToArray();
-            fromServer.Clear();
-            foreach (Action a in due) a();
+            var due = fromServer.FindAll(a => a.Key < Time.frameCount);
+            fromServer.RemoveAll(a => a.Key < Time.frameCount);
+            foreach (var a in due) a.Value();
         }
     }
 
     static void Later(Action a)
     {
         if (!courier) courier = new GameObject("OuyaSDK").AddComponent<Courier>();
-        fromServer.Add(a);
+        fromServer.Add(new KeyValuePair<int, Action>(Time.frameCount, a));
     }
 
     static string DataFile { get { return Path.Combine(Application.persistentDataPath, "gamedata.txt"); } }
