@@ -9,6 +9,7 @@ public class RandomDropIfGoingOffscreen : MonoBehaviour
     public int dropCount;
 
     private BallControl ball;
+    private int round;
 
     void Start()
     {
@@ -17,9 +18,11 @@ public class RandomDropIfGoingOffscreen : MonoBehaviour
 
     void Update()
     {
-        // No shot taken yet means a new round, so the count starts again.
-        if (ball.numShots == 0)
+        if (GameController.instance.round != round)
+        {
+            round = GameController.instance.round;
             dropCount = 0;
+        }
 
         if (GetComponent<RespawnIfOffscreen>().enabled)
             return;

@@ -278,7 +278,13 @@ namespace UnityEngine
         public Vector3 position
         {
             get { return parentValue == null ? localPosition : parentValue.TransformPoint(localPosition); }
-            set { localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
+            set
+            {
+                localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value);
+                // Moving a body by hand wakes it, as the engine does.
+                Rigidbody2D body = Physics2D.stepping ? null : gameObject.GetComponent<Rigidbody2D>();
+                if (body != null) body.WakeUp();
+            }
         }
         public Vector3 eulerAngles { get { return new Vector3(0, 0, rotation.zAngle); } set { rotation = Quaternion.Euler(value); } }
 

@@ -31,6 +31,8 @@ namespace UnityEngine
         public float angularVelocity, mass = 1, drag, angularDrag = 0.05f, gravityScale = 1;
         public bool isKinematic;
         public Vector2 velocity { get { return v; } set { v = value; if (value.sqrMagnitude > 0) WakeUp(); } }
+        /// <summary>The physics step's own change, which does not wake the body.</summary>
+        internal Vector2 stepVelocity { set { v = value; } }
         public bool IsSleeping() { return sleeping; }
         public void Sleep() { sleeping = true; v = Vector2.zero; angularVelocity = 0; }
         public void WakeUp() { sleeping = false; stillTime = 0; }
@@ -115,7 +117,16 @@ namespace UnityEngine
 
         static bool Live(Collider2D c) { return c.enabled && c.gameObject.activeInHierarchy; }
 
+        internal static bool stepping;
+
         internal static void Step(float dt)
+        {
+            stepping = true;
+            try { Simulate(dt); }
+            finally { stepping = false; }
+        }
+
+        static void Simulate(float dt)
         {
             var all = PlayerLoop.All<Collider2D>().Where(Live).ToList();
             var bodies = PlayerLoop.All<Rigidbody2D>().Where(r => r.gameObject.activeInHierarchy).ToList();
@@ -134,7 +145,7 @@ namespace UnityEngine
                     Vector2 d = (Vector2)body.transform.position - e.WorldCenter();
                     if (d.magnitude <= e.WorldRadius()) v += d.normalized * effector.forceMagnitude / Mathf.Max(body.mass, 1e-4f) * dt;
                 }
-                body.velocity = v;
+                body.stepVelocity = v;
                 body.angularVelocity *= 1f / (1f + body.angularDrag * dt);
                 body.transform.position += (Vector3)(body.velocity * dt);
                 body.transform.rotation = body.transform.rotation * Quaternion.Euler(0, 0, body.angularVelocity * dt);
@@ -159,6 +170,7 @@ namespace UnityEngine
                 }
             }
 
+            stepping = false;
             Report(contacts, now, "OnCollisionEnter2D", "OnCollisionStay2D", "OnCollisionExit2D", true);
             contacts = now;
             Report(triggers, triggerPairs, "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D", false);
@@ -270,7 +282,7 @@ namespace UnityEngine
             Vector2 tangent = rel - n * vn;
             float slow = Mathf.Min(tangent.magnitude, friction * -vn);
             Vector2 change = -n * vn * (1 + bounce) - tangent.normalized * slow;
-            body.velocity = body.velocity + change * share;
+            body.stepVelocity = body.velocity + change * share;
             if (shared) otherBody.velocity = otherBody.velocity - change * (1 - share);
             float radius = mine.WorldRadius();
             if (radius > 0) body.angularVelocity = Vector2.Dot(body.velocity, new Vector2(-n.y, n.x)) / radius * 180 / Mathf.PI;

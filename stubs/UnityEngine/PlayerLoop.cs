@@ -283,7 +283,9 @@ namespace UnityEngine
     {
         public const float frameTime = 1f / 60f;
         static float scaledDelta;
-        public static float time { get; private set; }
+        static float frameTimeNow;
+        /// <summary>Inside the fixed step this is the fixed step's time, as in the engine.</summary>
+        public static float time { get { return PlayerLoop.inFixedStep ? fixedTime : frameTimeNow; } }
         public static float timeSinceLevelLoad { get { return time; } }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
@@ -298,11 +300,11 @@ namespace UnityEngine
         {
             frameCount++;
             scaledDelta = frameTime * timeScale;
-            time += scaledDelta;
+            frameTimeNow += scaledDelta;
             unscaledTime += frameTime;
         }
 
-        internal static void Reset() { time = 0; unscaledTime = 0; fixedTime = 0; timeScale = 1; frameCount = 0; scaledDelta = 0; }
+        internal static void Reset() { frameTimeNow = 0; unscaledTime = 0; fixedTime = 0; timeScale = 1; frameCount = 0; scaledDelta = 0; }
     }
 
     public enum KeyCode { None, Escape, X, Space, Return, Mouse0 }
