@@ -33,6 +33,27 @@ public class Game : IDisposable
         Run("press 1 options", "wait 2");
     }
 
+    /// <summary>Picks a world setting as the custom-game screen does, switching the group's others off.</summary>
+    public static void Choose(string group, string setting) { WorldModifiersList.instance[group][setting].callback(true, -1); }
+
+    /// <summary>Drops a player's ball into the hole and waits until it is sunk.</summary>
+    public void Sink(int player)
+    {
+        Hole hole = HoleController.instance.holes[0];
+        BallControl ball = Ball(player);
+        ball.transform.position = new Vector3(hole.bounds.center.x, hole.bounds.max.y + 0.4f, 0);
+        ball.rigidbody.velocity = Vector2.zero;
+        for (int i = 0; i < 40 && !ball.stats.sunk; i++) Run("wait 0.1");
+    }
+
+    /// <summary>Sinks the balls in this order, so the first wins the round, and presses X through the scores.</summary>
+    public void PlayRound(params int[] order)
+    {
+        foreach (int p in order) Sink(p);
+        Run("wait 0.2");
+        for (int i = 0; i < 30 && Controller.state == GameController.State.RoundScores; i++) Run("press 1 x", "wait 0.2");
+    }
+
     public string Printed { get { return screen.ToString(); } }
     public string[] Lines { get { return Printed.Split('\n').Select(l => l.TrimEnd('\r')).ToArray(); } }
     public GameController Controller { get { return GameController.instance; } }

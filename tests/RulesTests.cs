@@ -14,8 +14,8 @@ public class RulesTests
         using (var game = new Game(3))
         {
             game.ToMenu();
-            WorldModifiersList.instance["Height"]["High"].Apply(true);
-            WorldModifiersList.instance["Shape"]["Hill"].Apply(true);
+            Game.Choose("Height", "High");
+            Game.Choose("Shape", "Hill");
             game.Run("press 2 x", "press 3 x", "press 4 x", "press 1 options");
             Rect screen = Utils.ScreenRectInWorldCoords();
             Vector2[] ground = Terraformer.instance.GetComponent<PolygonCollider2D>().GetPath(0);
