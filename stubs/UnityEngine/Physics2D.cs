@@ -37,7 +37,8 @@ namespace UnityEngine
         public void Sleep() { sleeping = true; v = Vector2.zero; angularVelocity = 0; }
         public void WakeUp() { sleeping = false; stillTime = 0; }
         public void AddForce(Vector2 force) { velocity = v + force / Mathf.Max(mass, 1e-4f) * Time.fixedDeltaTime; }
-        public void AddTorque(float torque) { angularVelocity += torque / Mathf.Max(mass, 1e-4f) * Time.fixedDeltaTime * Mathf.PI * 180; WakeUp(); }
+        /// <summary>Turns it as a plain disc whose inertia is a tenth of its mass, in degrees per second.</summary>
+        public void AddTorque(float torque) { angularVelocity += torque / Mathf.Max(mass * 0.1f, 1e-4f) * Time.fixedDeltaTime * 180 / Mathf.PI; WakeUp(); }
         public Vector2 position { get { return transform.position; } set { transform.position = value; } }
     }
 
