@@ -9,6 +9,13 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
+    public class UnityEvent<T>
+    {
+        readonly List<Action<T>> listeners = new List<Action<T>>();
+        public void AddListener(Action<T> a) { listeners.Add(a); }
+        public void Invoke(T arg) { foreach (Action<T> a in listeners.ToArray()) a(arg); }
+    }
+
     public class UnityEvent
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
@@ -26,6 +33,18 @@ namespace UnityEngine.EventSystems
     public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
 
     public class UIBehaviour : MonoBehaviour { }
+
+    public enum EventTriggerType { Move }
+
+    /// <summary>Calls its entries' listeners when the pad moves away from its object.</summary>
+    public class EventTrigger : MonoBehaviour, IMoveHandler
+    {
+        public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+        public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+        public List<Entry> triggers = new List<Entry>();
+
+        public void OnMove(AxisEventData data) { foreach (Entry e in triggers) if (e.eventID == EventTriggerType.Move) e.callback.Invoke(data); }
+    }
 
     public class BaseEventData
     {
