@@ -23,6 +23,8 @@ public class MenuTests
             Assert.Equal(GameController.State.Menu, game.Controller.state);
             Assert.Equal("O button", GameObject.Find("SubmitHint").GetComponent<Image>().sprite.name);
             Assert.Null(GameObject.Find("PlayStationOnly"));
+            game.StartMatch();
+            Assert.Equal("O button", game.Ball(1).tutorialShootButton.GetComponent<SpriteRenderer>().sprite.name);
 
             System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", data);
             Host.Start();
@@ -87,6 +89,7 @@ public class MenuTests
 
             game.Run("press 1 r1", "press 1 r1");
             Assert.Equal("Normal", Host.SelectedLabel());
+            Assert.True(NewModifiersUI.instance.scrollRect.verticalNormalizedPosition < 1);
             Assert.Contains("> Course", game.Printed);
             game.Run("press 1 right", "press 1 x");
             Assert.True(World("Gravity", "Moon").on);

@@ -186,15 +186,15 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Collect(this, list, includeInactive, true);
+            Collect(this, list, includeInactive);
             return list.ToArray();
         }
 
-        static void Collect<T>(GameObject g, List<T> list, bool includeInactive, bool top)
+        static void Collect<T>(GameObject g, List<T> list, bool includeInactive)
         {
-            if (!includeInactive && !g.activeInHierarchy && !(top && g.isAsset && g.activeSelfValue)) return;
+            if (!includeInactive && !g.activeInHierarchy) return;
             list.AddRange(g.GetComponents<T>());
-            foreach (Transform child in g.transform.children) Collect(child.gameObject, list, includeInactive, false);
+            foreach (Transform child in g.transform.children) Collect(child.gameObject, list, includeInactive);
         }
 
         public bool CompareTag(string t) { return tag == t; }
