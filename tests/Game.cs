@@ -36,8 +36,8 @@ public class Game : IDisposable
     /// <summary>Picks a world setting as the custom-game screen does, switching the group's others off.</summary>
     public static void Choose(string group, string setting) { WorldModifiersList.instance[group][setting].callback(true, -1); }
 
-    /// <summary>Gives a ball setting to all four players, as X on the custom-game screen does.</summary>
-    public static void ChooseForAll(string group, string setting) { BallModifiersList.instance[group][setting].Apply(true, -1, true); }
+    /// <summary>Gives a ball setting to one player (0-3), or to all four with -1, as the custom-game screen does.</summary>
+    public static void Give(string group, string setting, int player = -1) { BallModifiersList.instance[group][setting].Apply(true, player, true); }
 
     /// <summary>Drops a player's ball into the hole and waits until it is sunk.</summary>
     public void Sink(int player)

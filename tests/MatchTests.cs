@@ -54,7 +54,7 @@ public class MatchTests
         {
             game.ToMenu();
             Game.Choose("MatchRules", "LeaderWins");
-            BallModifiersList.instance["Collisions"]["Pass"].Apply(true, -1, true);
+            Game.Give("Collisions", "Pass");
             game.StartMatch(2);
             game.PlayRound(1, 2);
             game.PlayRound(1, 2);
@@ -75,7 +75,7 @@ public class MatchTests
             game.ToMenu();
             Game.Choose("MatchRules", "BreakTies");
             Game.Choose("MatchEnd", "Score10");
-            BallModifiersList.instance["Collisions"]["Pass"].Apply(true, -1, true);
+            Game.Give("Collisions", "Pass");
             game.StartMatch(2);
             game.Ball(1).score = 7; game.Ball(2).score = 8;
             game.PlayRound(1, 2);

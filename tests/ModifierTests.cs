@@ -4,8 +4,6 @@ using Xunit;
 
 public class ModifierTests
 {
-    static void Give(string group, string setting, int player) { BallModifiersList.instance[group][setting].Apply(true, player, true); }
-
     [Fact]
     public void BallModifiersChangeOnlyTheBallOfThePlayerTheyAreGivenTo()
     {
@@ -15,7 +13,7 @@ public class ModifierTests
             string[][] given = { new[] { "Size", "Big" }, new[] { "Shape", "Square" }, new[] { "Bounce", "Bouncy" }, new[] { "Spin", "Grippy" }, new[] { "Mass", "Heavy" },
                 new[] { "Power", "Strong" }, new[] { "Controls", "RightStick" }, new[] { "Trail", "Trail" }, new[] { "Aim", "Hidden" }, new[] { "Edges", "Respawn" },
                 new[] { "Retees", "Three" }, new[] { "AutoShoot", "Three" }, new[] { "ShootWhen", "Bounce" }, new[] { "SunkWhen", "Entered" }, new[] { "SunkAction", "Vanish" } };
-            foreach (string[] g in given) Give(g[0], g[1], 0);
+            foreach (string[] g in given) Game.Give(g[0], g[1], 0);
             game.StartMatch(2);
             BallControl mine = game.Ball(1), other = game.Ball(2);
             Assert.Equal(1.6f, mine.transform.localScale.x, 3); Assert.Equal(1f, other.transform.localScale.x, 3);
@@ -54,8 +52,8 @@ public class ModifierTests
         using (var game = new Game())
         {
             game.ToMenu();
-            Game.ChooseForAll("SunkAction", "PlayOn");
-            Game.ChooseForAll("Collisions", "Pass");
+            Game.Give("SunkAction", "PlayOn");
+            Game.Give("Collisions", "Pass");
             game.StartMatch(2);
             Assert.True(Physics2D.GetIgnoreLayerCollision(Scene.BALL_LAYER, Scene.BALL_LAYER));
             game.Sink(1);

@@ -3,14 +3,12 @@ using Xunit;
 
 public class PowerUpTests
 {
-    static void Give(string group, string setting, int player = 0) { BallModifiersList.instance[group][setting].Apply(true, player, true); }
-
     static Game InFlight(string powerUp)
     {
         var game = new Game();
         game.ToMenu();
-        Give("PowerUp", powerUp);
-        BallModifiersList.instance["Collisions"]["Pass"].Apply(true, -1, true);
+        Game.Give("PowerUp", powerUp);
+        Game.Give("Collisions", "Pass");
         game.StartMatch(2);
         game.Run("stick 1 -0.3 -0.8", "wait 0.05", "press 1 x", "wait 0.2");
         return game;

@@ -97,7 +97,7 @@ public class RoundJobTests
         using (var game = new Game())
         {
             game.ToMenu();
-            BallModifiersList.instance["Bounce"]["Bouncy"].Apply(true, -1, true);
+            Game.Give("Bounce", "Bouncy");
             game.StartMatch();
             BallControl ball = game.Ball(1);
             ball.transform.position += new Vector3(0, 6, 0);

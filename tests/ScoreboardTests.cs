@@ -11,7 +11,7 @@ public class ScoreboardTests
         using (var game = new Game())
         {
             game.ToMenu();
-            BallModifiersList.instance["Collisions"]["Pass"].Apply(true, -1, true);
+            Game.Give("Collisions", "Pass");
             game.StartMatch(2);
             game.Sink(1);
             Assert.Equal(GameController.State.Round, game.Controller.state);
@@ -77,7 +77,7 @@ public class ScoreboardTests
         {
             game.ToMenu();
             Game.Choose("TeeOrder", "RoundWinnerToLoser");
-            BallModifiersList.instance["Collisions"]["Pass"].Apply(true, -1, true);
+            Game.Give("Collisions", "Pass");
             game.StartMatch(2, 3);
             game.Sink(3);
             game.Sink(2);
