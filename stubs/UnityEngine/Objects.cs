@@ -247,11 +247,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default(T);
-        }
         public bool CompareTag(string t) { return owner.tag == t; }
     }
 
@@ -330,7 +325,6 @@ namespace UnityEngine
             list.Remove(this);
             list.Insert(Mathf.Clamp(i, 0, list.Count), this);
         }
-        public int GetSiblingIndex() { return parentValue != null ? parentValue.children.IndexOf(this) : 0; }
 
         /// <summary>Finds a descendant by a path of child names such as "Background/Tooltip".</summary>
         public Transform Find(string path)
@@ -346,10 +340,7 @@ namespace UnityEngine
         public Transform FindChild(string path) { return Find(path); }
     }
 
-    public class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition, sizeDelta;
-    }
+    public class RectTransform : Transform { }
 
     public class Behaviour : Component
     {
@@ -386,6 +377,5 @@ namespace UnityEngine
         }
 
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; coroutines.Clear(); }
-        public void StopCoroutine(Coroutine c) { if (c != null) { c.done = true; coroutines.Remove(c); } }
     }
 }

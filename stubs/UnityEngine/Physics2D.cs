@@ -17,10 +17,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider, otherCollider;
-        public Vector2 relativeVelocity;
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public class Rigidbody2D : Component
@@ -39,7 +36,6 @@ namespace UnityEngine
         public void AddForce(Vector2 force) { velocity = v + force / Mathf.Max(mass, 1e-4f) * Time.fixedDeltaTime; }
         /// <summary>Turns it as a plain disc whose inertia is a tenth of its mass, in degrees per second.</summary>
         public void AddTorque(float torque) { angularVelocity += torque / Mathf.Max(mass * 0.1f, 1e-4f) * Time.fixedDeltaTime * 180 / Mathf.PI; WakeUp(); }
-        public Vector2 position { get { return transform.position; } set { transform.position = value; } }
     }
 
     public abstract class Collider2D : Behaviour
@@ -77,7 +73,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         internal override Vector2[][] WorldPaths()
         {
             float x = size.x / 2, y = size.y / 2;
@@ -89,7 +85,6 @@ namespace UnityEngine
     {
         List<Vector2[]> paths = new List<Vector2[]> { new Vector2[0] };
         public int pathCount { get { return paths.Count; } set { while (paths.Count < value) paths.Add(new Vector2[0]); while (paths.Count > value) paths.RemoveAt(paths.Count - 1); } }
-        public Vector2[] points { get { return GetPath(0); } set { SetPath(0, value); } }
         public Vector2[] GetPath(int i) { return (Vector2[])paths[i].Clone(); }
         public void SetPath(int i, Vector2[] p) { pathCount = Math.Max(pathCount, i + 1); paths[i] = (Vector2[])p.Clone(); }
         internal override Vector2[][] WorldPaths() { return paths.Select(p => ToWorld(p)).ToArray(); }
@@ -196,10 +191,8 @@ namespace UnityEngine
         static void Tell(Tuple<Collider2D, Collider2D> p, string message, bool collision)
         {
             Collider2D a = p.Item1, b = p.Item2;
-            Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-            Vector2 rel = (ra != null ? ra.velocity : Vector2.zero) - (rb != null ? rb.velocity : Vector2.zero);
-            object toA = collision ? (object)new Collision2D { collider = b, otherCollider = a, relativeVelocity = rel } : b;
-            object toB = collision ? (object)new Collision2D { collider = a, otherCollider = b, relativeVelocity = -rel } : a;
+            object toA = collision ? (object)new Collision2D { collider = b, otherCollider = a } : b;
+            object toB = collision ? (object)new Collision2D { collider = a, otherCollider = b } : a;
             foreach (GameObject g in Targets(a)) PlayerLoop.SendToObject(g, message, toA);
             foreach (GameObject g in Targets(b)) PlayerLoop.SendToObject(g, message, toB);
         }

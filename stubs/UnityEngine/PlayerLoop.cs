@@ -213,7 +213,6 @@ namespace UnityEngine
                 Time.fixedTime += Time.fixedDeltaTime;
                 Phase("FixedUpdate");
                 Physics2D.Step(Time.fixedDeltaTime);
-                RunCoroutines(c => c.waiting is WaitForFixedUpdate);
                 inFixedStep = false;
             }
             RunStarts();
@@ -235,7 +234,6 @@ namespace UnityEngine
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction { public float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
 
     public class Coroutine : YieldInstruction
     {
@@ -249,7 +247,7 @@ namespace UnityEngine
 
         internal bool ReadyInUpdate()
         {
-            if (waiting is WaitForEndOfFrame || waiting is WaitForFixedUpdate) return false;
+            if (waiting is WaitForEndOfFrame) return false;
             if (waiting is Coroutine) return ((Coroutine)waiting).done;
             if (yieldFrame >= Time.frameCount) return false;
             return !(waiting is WaitForSeconds) || Time.time >= resumeAt;
@@ -287,8 +285,6 @@ namespace UnityEngine
         /// <summary>Inside the fixed step this is the fixed step's time, as in the engine.</summary>
         public static float time { get { return PlayerLoop.inFixedStep ? fixedTime : frameTimeNow; } }
         public static float timeSinceLevelLoad { get { return time; } }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float fixedTime;
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1;
@@ -301,10 +297,9 @@ namespace UnityEngine
             frameCount++;
             scaledDelta = frameTime * timeScale;
             frameTimeNow += scaledDelta;
-            unscaledTime += frameTime;
         }
 
-        internal static void Reset() { frameTimeNow = 0; unscaledTime = 0; fixedTime = 0; timeScale = 1; frameCount = 0; scaledDelta = 0; }
+        internal static void Reset() { frameTimeNow = 0; fixedTime = 0; timeScale = 1; frameCount = 0; scaledDelta = 0; }
     }
 
     public enum KeyCode { None, Escape, X, Space, Return, Mouse0 }

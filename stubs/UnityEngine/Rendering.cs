@@ -13,7 +13,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
         public Rect rect = new Rect(0, 0, 1, 1);
         public Color backgroundColor;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
@@ -43,7 +42,6 @@ namespace UnityEngine
         public Color color = Color.white;
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         public void SetTexture(string name, Texture t) { textures[name] = t; }
-        public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
     }
 
     public class Renderer : Component
@@ -110,9 +108,9 @@ namespace UnityEngine
     {
         public float emissionRate;
         public Color startColor = Color.white;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public bool playing;
+        public void Play() { playing = true; }
+        public void Stop() { playing = false; }
     }
 
     public class AudioClip : Object
@@ -141,17 +139,14 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
-    /// <summary>Keeps its parameters; triggers stay set until read with ResetTrigger or GetTrigger.</summary>
+    /// <summary>Keeps its parameters; the last trigger set stays readable.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        readonly HashSet<string> triggers = new HashSet<string>();
-        public string lastTrigger;
+        public string trigger;
         public void SetInteger(string name, int v) { ints[name] = v; }
         public int GetInteger(string name) { int v; return ints.TryGetValue(name, out v) ? v : 0; }
-        public void SetTrigger(string name) { triggers.Add(name); lastTrigger = name; }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
-        public bool GetTrigger(string name) { return triggers.Contains(name); }
+        public void SetTrigger(string name) { trigger = name; }
     }
 
     public class Canvas : Behaviour { }
