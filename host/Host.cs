@@ -33,7 +33,7 @@ public static class Host
         if (int.TryParse(seed, out value)) UnityEngine.Random.InitState(value);
         PlayerLoop.Reset();
         OuyaSDK.reset();
-        for (int i = 0; i < 4; i++) { pads[i] = new GamePadState { IsConnected = true }; GamePad.SetState((PlayerIndex)i, pads[i]); }
+        for (int i = 0; i < 4; i++) pads[i] = new GamePadState { IsConnected = true };
         shownTexts.Clear(); shownState = null; shownSelection = null; shownIcons = "";
         TouchScreenKeyboard.current = shownKeyboard = null;
         Debug.output = line => Print("Log: " + line);

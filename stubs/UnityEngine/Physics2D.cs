@@ -126,6 +126,9 @@ namespace UnityEngine
         {
             var all = PlayerLoop.All<Collider2D>().Where(Live).ToList();
             var bodies = PlayerLoop.All<Rigidbody2D>().Where(r => r.gameObject.activeInHierarchy).ToList();
+            // Each collider's body and the active effectors, found once for the whole step.
+            Dictionary<Collider2D, Rigidbody2D> owner = all.ToDictionary(c => c, c => c.attachedRigidbody);
+            var effectors = all.Where(c => c.isTrigger).Select(c => Tuple.Create(c, c.GetComponent<PointEffector2D>())).Where(e => e.Item2 != null && e.Item2.enabled).ToList();
             var now = new HashSet<Tuple<Collider2D, Collider2D>>();
             var triggerPairs = new HashSet<Tuple<Collider2D, Collider2D>>();
 
@@ -134,12 +137,11 @@ namespace UnityEngine
                 if (body.isKinematic || body.sleeping) continue;
                 Vector2 v = body.velocity + gravity * body.gravityScale * dt;
                 v = v * (1f / (1f + body.drag * dt));
-                foreach (Collider2D e in all)
+                foreach (var e in effectors)
                 {
-                    var effector = e.GetComponent<PointEffector2D>();
-                    if (effector == null || !effector.enabled || !e.isTrigger || e.attachedRigidbody == body) continue;
-                    Vector2 d = (Vector2)body.transform.position - e.WorldCenter();
-                    if (d.magnitude <= e.WorldRadius()) v += d.normalized * effector.forceMagnitude / Mathf.Max(body.mass, 1e-4f) * dt;
+                    if (owner[e.Item1] == body) continue;
+                    Vector2 d = (Vector2)body.transform.position - e.Item1.WorldCenter();
+                    if (d.magnitude <= e.Item1.WorldRadius()) v += d.normalized * e.Item2.forceMagnitude / Mathf.Max(body.mass, 1e-4f) * dt;
                 }
                 body.stepVelocity = v;
                 body.angularVelocity *= 1f / (1f + body.angularDrag * dt);
@@ -149,11 +151,11 @@ namespace UnityEngine
 
             foreach (Rigidbody2D body in bodies)
             {
-                foreach (Collider2D mine in all.Where(c => c.attachedRigidbody == body))
+                foreach (Collider2D mine in all.Where(c => owner[c] == body))
                 {
                     foreach (Collider2D other in all)
                     {
-                        if (other == mine || other.attachedRigidbody == body) continue;
+                        if (other == mine || owner[other] == body) continue;
                         if (GetIgnoreLayerCollision(mine.gameObject.layer, other.gameObject.layer)) continue;
                         Vector2 normal; float depth;
                         if (!Overlap(mine, other, out normal, out depth)) continue;
