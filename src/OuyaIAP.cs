@@ -251,6 +251,7 @@ public class OuyaIAP : MonoBehaviour, OuyaSDK.IRequestGamerInfoListener, OuyaSDK
 
     public void RequestGamerInfoOnSuccess(OuyaSDK.GamerInfo gamerInfo)
     {
+        this.uid = gamerInfo.uuid;
         if (OuyaSDK.getGameData("PlayedVersion1Before") != null)
         {
             this.hasPlayedVersion1Before = (OuyaSDK.getGameData("PlayedVersion1Before") == "true");
@@ -261,7 +262,6 @@ public class OuyaIAP : MonoBehaviour, OuyaSDK.IRequestGamerInfoListener, OuyaSDK
             OuyaSDK.putGameData("PlayedVersion1Before", (!this.hasPlayedVersion1Before) ? "false" : "true");
         }
         Debug.Log("hasPlayedVersion1Before " + this.hasPlayedVersion1Before);
-        this.uid = gamerInfo.uuid;
         Debug.Log("uuid " + this.uid);
         if (this.GetCachedFullVersion())
         {

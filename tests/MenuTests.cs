@@ -42,7 +42,7 @@ public class MenuTests
             game.Run("press 3 x", "press 4 x", "press 4 x");
             Assert.Equal(new[] { true, false, true, false }, game.Controller.playersEnabled);
             Assert.Contains("Sound: leave", game.Printed);
-            Assert.Contains("Press O to start", game.Printed);
+            Assert.Contains("Press options to start", game.Printed);
             game.StartMatch();
             Assert.Equal(new[] { true, false, true, false }, game.Controller.balls.Select(b => b.gameObject.activeSelf).ToArray());
         }

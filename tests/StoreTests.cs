@@ -38,6 +38,24 @@ public class StoreTests
     }
 
     [Fact]
+    public void AFolderWithAnEarlierVersionsCacheKeyIsAReturningPlayerAndANewFolderIsNot()
+    {
+        using (var game = new Game(start: false))
+        {
+            File.WriteAllText(Path.Combine(game.data, "gamedata.txt"), "PartyGolfFullVersion_local-user=False\n");
+            Host.Start();
+            game.ToMenu();
+            Assert.True(OuyaIAP.instance.HasPlayedVersion1Before());
+            Assert.False(OuyaIAP.instance.IsFullVersion());
+        }
+        using (var game = new Game())
+        {
+            game.ToMenu();
+            Assert.False(OuyaIAP.instance.HasPlayedVersion1Before());
+        }
+    }
+
+    [Fact]
     public void NewSavesTheChoicesAsAPresetUnderTheTypedNameAndSelectsIt()
     {
         using (var game = new Game())

@@ -128,12 +128,14 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public AudioClip lastPlayed;
 
+        /// <summary>A source that is not active and enabled plays nothing.</summary>
         void Started(AudioClip c, float v)
         {
+            if (!isActiveAndEnabled) return;
             lastPlayed = c;
             if (c != null && played != null) played(this, c, v);
         }
-        public void Play() { isPlaying = true; Started(clip, volume); }
+        public void Play() { isPlaying = isActiveAndEnabled; Started(clip, volume); }
         public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }
         public void PlayOneShot(AudioClip c, float volumeScale) { Started(c, volumeScale); }
         public void Stop() { isPlaying = false; }
