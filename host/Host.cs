@@ -12,7 +12,7 @@ using XInputDotNetPure;
 
 public static class Host
 {
-    public const string Commands = "press P BUTTON..., hold P BUTTON..., release P BUTTON..., stick P X Y, key NAME, click X Y, gui TEXT, type TEXT, wait SECONDS, show, quit";
+    public const string Commands = "press P BUTTON..., hold P BUTTON..., release P BUTTON..., stick P X Y, key NAME, click X Y, gui TEXT [#K], type TEXT, wait SECONDS, show, quit";
     public const string Buttons = "x circle square triangle options l1 r1 l2 r2 r3 up down left right";
 
     public static TextWriter output = Console.Out;
@@ -84,7 +84,13 @@ public static class Host
                     if (words.Length != 3) throw new FormatException("click X Y");
                     Input.Click(new Vector2(Number(words[1]), Number(words[2]))); Frame();
                     break;
-                case "gui": GUI.Click(rest); Frame(); break;
+                case "gui":
+                    int hash = rest.LastIndexOf('#'), nth;
+                    if (hash < 0 || !int.TryParse(rest.Substring(hash + 1), out nth)) nth = 1;
+                    else rest = rest.Substring(0, hash).Trim();
+                    if (nth < 1 || GUI.controls.Count(c => c == rest) < nth) throw new FormatException("no control '" + rest + "' #" + nth + " on screen");
+                    GUI.Click(rest, nth); Frame();
+                    break;
                 case "type":
                     TouchScreenKeyboard keyboard = TouchScreenKeyboard.current;
                     if (keyboard == null || keyboard.done) throw new InvalidOperationException("no keyboard is open");

@@ -173,7 +173,7 @@ public class ModifierSettings
         if ( updatePrevArray ) {
             // Passing false leaves prev as it is, so Update still sees the change and fires the
             // callback.
-            prev = enabledForPlayer;
+            prev = (bool[])enabledForPlayer.Clone();
         }
     }
 

@@ -130,7 +130,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void TheDebugPanelReloadsTheGameAndSetsModesAndSettings()
+    public void TheDebugPanelReloadsTheGameAndSetsModesWorldSettingsAndEachPlayersBallSettings()
     {
         using (var game = new Game())
         {
@@ -144,6 +144,12 @@ public class MenuTests
             game.Run("gui Big");
             Assert.True(Ball("Size", "Big").on);
             Assert.False(Ball("Size", "Normal").on);
+            game.Run("gui Nowhere");
+            Assert.Contains("Error: no control 'Nowhere' #1 on screen", game.Printed);
+            game.Run("press 2 x", "gui #2", "wait 0.1");
+            game.StartMatch();
+            Assert.Equal(0.6f, game.Ball(2).transform.localScale.x, 3);
+            Assert.Equal(1f, game.Ball(1).transform.localScale.x, 3);
         }
     }
 }

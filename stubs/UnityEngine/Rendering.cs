@@ -163,21 +163,26 @@ namespace UnityEngine
     public class GUIStyle { }
 
     /// <summary>
-    /// Immediate-mode controls: one the host has clicked, by its text, answers as clicked once;
-    /// every other control answers its value unchanged.
+    /// Immediate-mode controls: the one the host has clicked, by its text and its count among the
+    /// controls drawn with that text, answers as clicked once; every other control answers its
+    /// value unchanged.
     /// </summary>
     public static class GUI
     {
         public static int depth;
         public static Color color = Color.white;
-        static readonly HashSet<string> clicks = new HashSet<string>();
+        static readonly List<string> clicks = new List<string>();
         static readonly List<string> shown = new List<string>();
-        /// <summary>The texts of the controls drawn last frame.</summary>
-        public static string[] controls = new string[0];
+        /// <summary>The texts of the controls drawn last frame, in the order drawn.</summary>
+        public static string[] controls { get { return shown.ToArray(); } }
 
-        public static void Click(string text) { clicks.Add(text); }
-        internal static void BeginFrame() { controls = shown.ToArray(); shown.Clear(); }
-        internal static bool Clicked(string text) { shown.Add(text); return clicks.Remove(text); }
+        public static void Click(string text, int nth = 1) { clicks.Add(text + "\n" + nth); }
+        internal static void BeginFrame() { shown.Clear(); }
+        internal static bool Clicked(string text)
+        {
+            shown.Add(text);
+            return clicks.Count > 0 && clicks.Remove(text + "\n" + shown.Count(s => s == text));
+        }
         public static void DrawTexture(Rect r, Texture t) { }
     }
 
