@@ -82,6 +82,12 @@ public class ModifierSettingsGroup
 
 	public void SetRandom(bool ballModifier, bool shuffleMode = false, bool perPlayer = false) {
 
+		// As in the menu for a random group, every setting goes off first, so the roll replaces
+		// the last one instead of adding to it.
+		for (int j = 0; j < this.settings.Length; j++)
+		{
+			this.settings[j].Apply(false, -1, ballModifier, false);
+		}
 
 		// In a random game mode, a whole-group roll falls back to the default setting about half
 		// the time.

@@ -96,7 +96,7 @@ public class ModifierTests
     }
 
     [Fact]
-    public void RandomGroupsRerollPerMatchPerRoundOrPerPlayerAndNeverPickExcludedOrLockedSettings()
+    public void RandomGroupsRerollPerMatchPerRoundOrPerPlayerReplacingTheLastRollAndNeverPickExcludedOrLockedSettings()
     {
         using (var game = new Game(seed: 5))
         {
@@ -112,6 +112,8 @@ public class ModifierTests
             {
                 powers.Add(game.Ball(1).powerScale);
                 gravities.Add(Physics2D.gravity.y);
+                ModifierSettings rolled = Assert.Single(WorldModifiersList.instance["Gravity"].settings, s => s.on);
+                Assert.Equal(rolled.setFloatValue, Physics2D.gravity.y);
                 Assert.All(game.Controller.balls, b => Assert.Equal(game.Ball(1).powerScale, b.powerScale));
                 Assert.DoesNotContain(-15f, powers);
                 Assert.DoesNotContain(-16f, gravities);
