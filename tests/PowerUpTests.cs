@@ -31,6 +31,24 @@ public class PowerUpTests
     }
 
     [Fact]
+    public void BlastWakesAndPushesABallAtRest()
+    {
+        using (var game = new Game())
+        {
+            game.ToMenu();
+            Game.Give("PowerUp", "Blast");
+            game.StartMatch(2);
+            BallControl me = game.Ball(1), other = game.Ball(2);
+            other.transform.position = me.transform.position + new Vector3(1.5f, 0.3f, 0);
+            game.Run("wait 1.5");
+            Assert.True(other.rigidbody.IsSleeping());
+            float before = other.transform.position.x;
+            game.Run("hold 1 circle", "wait 0.1", "release 1 circle");
+            Assert.True(other.transform.position.x > before + 0.05f);
+        }
+    }
+
+    [Fact]
     public void AftertouchPushesAndSpinsWhileHeld()
     {
         using (Game game = InFlight("Aftertouch"))

@@ -30,6 +30,21 @@ public class RoundTests
             Assert.False(game.Ball(1).shootingAllowed);
         }
     }
+
+    [Fact]
+    public void ASecondBallThatComesToRestOnTheFirstInTheCupIsSunkAndTheRoundEnds()
+    {
+        using (var game = new Game())
+        {
+            game.ToMenu();
+            game.StartMatch(2);
+            game.Sink(1);
+            game.Sink(2);
+            Assert.True(game.Ball(2).stats.sunk);
+            game.Run("wait 0.5");
+            Assert.Equal(GameController.State.RoundScores, game.Controller.state);
+        }
+    }
 }
 
 public class RoundJobTests

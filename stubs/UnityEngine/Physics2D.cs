@@ -131,19 +131,24 @@ namespace UnityEngine
             var effectors = all.Where(c => c.isTrigger).Select(c => Tuple.Create(c, c.GetComponent<PointEffector2D>())).Where(e => e.Item2 != null && e.Item2.enabled).ToList();
             var now = new HashSet<Tuple<Collider2D, Collider2D>>();
             var triggerPairs = new HashSet<Tuple<Collider2D, Collider2D>>();
+            var touching = new List<Tuple<Rigidbody2D, Collider2D, Vector2, Collider2D>>();
+            var edges = new List<Vector2>();
 
             foreach (Rigidbody2D body in bodies)
             {
-                if (body.isKinematic || body.sleeping) continue;
-                Vector2 v = body.velocity + gravity * body.gravityScale * dt;
-                v = v * (1f / (1f + body.drag * dt));
+                if (body.isKinematic) continue;
+                Vector2 push = Vector2.zero;
                 foreach (var e in effectors)
                 {
                     if (owner[e.Item1] == body) continue;
                     Vector2 d = (Vector2)body.transform.position - e.Item1.WorldCenter();
-                    if (d.magnitude <= e.Item1.WorldRadius()) v += d.normalized * e.Item2.forceMagnitude / Mathf.Max(body.mass, 1e-4f) * dt;
+                    if (d.magnitude <= e.Item1.WorldRadius()) push += d.normalized * e.Item2.forceMagnitude / Mathf.Max(body.mass, 1e-4f) * dt;
                 }
-                body.stepVelocity = v;
+                // A force wakes the body, as in the engine.
+                if (push != Vector2.zero) body.WakeUp();
+                if (body.sleeping) continue;
+                Vector2 v = body.velocity + gravity * body.gravityScale * dt;
+                body.stepVelocity = v * (1f / (1f + body.drag * dt)) + push;
                 body.angularVelocity *= 1f / (1f + body.angularDrag * dt);
                 body.transform.position += (Vector3)(body.velocity * dt);
                 body.transform.rotation = body.transform.rotation * Quaternion.Euler(0, 0, body.angularVelocity * dt);
@@ -158,15 +163,23 @@ namespace UnityEngine
                         if (other == mine || owner[other] == body) continue;
                         if (GetIgnoreLayerCollision(mine.gameObject.layer, other.gameObject.layer)) continue;
                         Vector2 normal; float depth;
-                        if (!Overlap(mine, other, out normal, out depth)) continue;
+                        edges.Clear();
+                        if (!Overlap(mine, other, out normal, out depth, edges)) continue;
                         var pair = Tuple.Create(mine, other);
                         if (mine.isTrigger || other.isTrigger) { if (depth > 0) triggerPairs.Add(pair); continue; }
                         if (now.Contains(Tuple.Create(other, mine))) continue;
                         now.Add(pair);
-                        if (depth > 0) Resolve(body, other, normal, depth, mine);
+                        Resolve(body, other, normal, Mathf.Max(depth, 0), mine);
+                        touching.Add(Tuple.Create(body, other, normal, mine));
+                        // Each other edge it touches, as in a dip, stops the velocity into it too.
+                        foreach (Vector2 edge in edges) touching.Add(Tuple.Create(body, other, edge, mine));
                     }
                 }
             }
+            // As the engine's solver does by default, the contacts' velocities are worked through
+            // eight times in all, so that bodies resting on each other or in a dip come to rest.
+            for (int i = 0; i < 7; i++)
+                foreach (var t in touching) Resolve(t.Item1, t.Item2, t.Item3, 0, t.Item4);
 
             stepping = false;
             Report(contacts, now, "OnCollisionEnter2D", "OnCollisionStay2D", "OnCollisionExit2D", true);
@@ -206,8 +219,11 @@ namespace UnityEngine
             if (r != null && r.gameObject != c.gameObject) yield return r.gameObject;
         }
 
-        /// <summary>Overlap of a body collider, as a circle, with another collider; normal points out of the other.</summary>
-        static bool Overlap(Collider2D mine, Collider2D other, out Vector2 normal, out float depth)
+        /// <summary>
+        /// Overlap of a body collider, as a circle, with another collider; normal points out of the
+        /// other. The normals of all the outline's edges within reach go to edges.
+        /// </summary>
+        static bool Overlap(Collider2D mine, Collider2D other, out Vector2 normal, out float depth, List<Vector2> edges)
         {
             Vector2 c = mine.WorldCenter();
             float r = mine.WorldRadius();
@@ -232,10 +248,12 @@ namespace UnityEngine
                     Vector2 p = ClosestOnSegment(c, path[i], path[(i + 1) % path.Length]);
                     float d = (p - c).sqrMagnitude;
                     if (d < best) { best = d; closest = p; }
+                    if (d > 1e-10f && d <= (r + 0.01f) * (r + 0.01f)) edges.Add((c - p) / Mathf.Sqrt(d));
                 }
             }
             if (best == float.MaxValue) return false;
             float distance = Mathf.Sqrt(best);
+            if (inside) edges.Clear();
             if (!inside && distance > r + 0.01f) return false;
             Vector2 dir = distance > 1e-5f ? (c - closest) / distance : Vector2.up;
             normal = inside ? -dir : dir;
@@ -278,8 +296,12 @@ namespace UnityEngine
             Vector2 tangent = rel - n * vn;
             float slow = Mathf.Min(tangent.magnitude, friction * -vn);
             Vector2 change = -n * vn * (1 + bounce) - tangent.normalized * slow;
+            // A sleeping body that is touched wakes, as in the engine; one that is awake keeps its
+            // time at rest, so that bodies resting on each other can fall asleep.
+            if (body.sleeping) body.WakeUp();
             body.stepVelocity = body.velocity + change * share;
-            if (shared) otherBody.velocity = otherBody.velocity - change * (1 - share);
+            if (shared && otherBody.sleeping) otherBody.WakeUp();
+            if (shared) otherBody.stepVelocity = otherBody.velocity - change * (1 - share);
             float radius = mine.WorldRadius();
             if (radius > 0) body.angularVelocity = Vector2.Dot(body.velocity, new Vector2(-n.y, n.x)) / radius * 180 / Mathf.PI;
         }
