@@ -176,8 +176,9 @@ namespace UnityEngine
                     }
                 }
             }
-            // As the engine's solver does by default, the contacts' velocities are worked through
-            // eight times in all, so that bodies resting on each other or in a dip come to rest.
+            // Seven more passes over the contacts' velocities (eight with the first, the engine's
+            // default; the other edges join from the second), so that bodies resting on each other
+            // or in a dip come to rest.
             for (int i = 0; i < 7; i++)
                 foreach (var t in touching) Resolve(t.Item1, t.Item2, t.Item3, 0, t.Item4);
 
