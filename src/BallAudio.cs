@@ -67,12 +67,12 @@ public class BallAudio : MonoBehaviour
         }
         else if (this.reduceCheer && !this.reduceCheerRespawn)
         {
-            this.crowdAudioSource.volume -= Time.fixedDeltaTime * 0.25f;
+            this.crowdAudioSource.volume -= Time.deltaTime * 0.25f;
         }
         else
         {
-            this.crowdAudioSource.volume -= Time.fixedDeltaTime * 0.25f;
-            this.drumAudioSource.volume -= Time.fixedDeltaTime * 0.25f;
+            this.crowdAudioSource.volume -= Time.deltaTime * 0.25f;
+            this.drumAudioSource.volume -= Time.deltaTime * 0.25f;
         }
         if (!this.oohPlayed)
         {

@@ -182,13 +182,14 @@ public class BallControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Extra multiball copies are destroyed instead of returning to the tee, so nothing after this
-    /// runs for them.
+    /// Extra multiball copies are destroyed, with their ping, instead of returning to the tee, so
+    /// nothing after this runs for them.
     /// </summary>
     public void RespawnAtTee()
     {
         if (isMultiball)
         {
+            Destroy(ping);
             DestroyImmediate(gameObject);
             return;
         }
@@ -372,7 +373,7 @@ public class BallControl : MonoBehaviour
                     tutorialShootButton.GetComponent<SpriteRenderer>().enabled = true;
                 }
 
-                if (shoot)
+                if (shoot && state == State.Aiming)
                 {
                     bouncesThisShot = 0;
                     Shoot();

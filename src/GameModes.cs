@@ -97,8 +97,8 @@ public class GameModes : MonoBehaviour
                     SavedGameModes.instance.Delete(description);
                 }
 
-                //scroll into view
-                var v = Mathf.Clamp(this.row - 2, 0, (GameModesUI.instance.rows - 4)) / (GameModesUI.instance.rows - 4);
+                //scroll into view; with no more than four rows nothing is hidden, so the list stays at the top
+                var v = GameModesUI.instance.rows > 4 ? Mathf.Clamp(this.row - 2, 0, (GameModesUI.instance.rows - 4)) / (GameModesUI.instance.rows - 4) : 0;
                 GameModesUI.instance.scrollRect.verticalNormalizedPosition = 1f - v;
 
                 if (this.mode.isCustom)

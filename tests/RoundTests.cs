@@ -4,7 +4,7 @@ using Xunit;
 
 public class RoundTests
 {
-    static void DropIntoHole(Game game, int player)
+    internal static void DropIntoHole(Game game, int player)
     {
         Hole hole = HoleController.instance.holes[0];
         BallControl ball = game.Ball(player);
@@ -103,6 +103,22 @@ public class RoundJobTests
             game.Run("stick 1 0.5 0", "press 1 r2");
             Assert.Equal(2, ball.numShots);
             Assert.True(ball.rigidbody.velocity.x < -7);
+        }
+    }
+
+    [Fact]
+    public void XPressedInTheFrameTheRoundEndsWhileAimingDoesNotShoot()
+    {
+        using (var game = new Game())
+        {
+            game.ToMenu();
+            Game.Choose("RoundEnd", "FirstSunk");
+            game.StartMatch(2);
+            game.Run("stick 1 -0.3 -0.4", "wait 0.05");
+            RoundTests.DropIntoHole(game, 2);
+            for (int i = 0; i < 300 && game.Controller.state == GameController.State.Round; i++) game.Run("wait 0");
+            game.Run("press 1 x");
+            Assert.Equal(0, game.Ball(1).numShots);
         }
     }
 

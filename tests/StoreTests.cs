@@ -99,6 +99,10 @@ public class StoreTests
             game.Run("press 1 circle", "wait 0.1");
             Assert.Null(ModeNamed("Mine"));
             Assert.False(File.Exists(Path.Combine(game.data, "Presets", "Mine.preset")));
+            for (int i = 1; i <= 6; i++) SavedGameModes.instance.Save("Spare " + i, new GameMode { modifierValues = new GameMode.ModifierSetUp[0] });
+            game.Run("press 1 x", "wait 0.1");
+            Assert.Equal(4, GameModesUI.instance.rows);
+            Assert.Equal(1f, GameModesUI.instance.scrollRect.verticalNormalizedPosition);
         }
     }
 }
