@@ -94,9 +94,9 @@ public class BallAudio : MonoBehaviour
 
     public IEnumerator PanStereo()
     {
-        float num = Camera.main.WorldToViewportPoint(base.transform.position).x;
-        num = num * 2f - 1f;
-        this.ballSoundsAudioSource.panStereo = num;
+        float pan = Camera.main.WorldToViewportPoint(base.transform.position).x;
+        pan = pan * 2f - 1f;
+        this.ballSoundsAudioSource.panStereo = pan;
         return null;
     }
 
@@ -121,7 +121,7 @@ public class BallAudio : MonoBehaviour
 
     public IEnumerator ReduceCheer(int delay)
     {
-        yield return new WaitForSeconds((float)delay);
+        yield return new WaitForSeconds(delay);
         this.reduceCheer = true;
         yield break;
     }
@@ -129,7 +129,7 @@ public class BallAudio : MonoBehaviour
     public IEnumerator ReduceCheerRespawn(int delay)
     {
         this.reduceCheerRespawn = true;
-        yield return new WaitForSeconds((float)delay);
+        yield return new WaitForSeconds(delay);
         this.reduceCheerRespawn = false;
         yield break;
     }

@@ -6,10 +6,6 @@ using UnityEngine.UI;
 /// </summary>
 public class SelectedButtonOnStart : MonoBehaviour
 {
-    public SelectedButtonOnStart()
-    {
-    }
-
     private void Start()
     {
         var comp = GetComponent<Button>();

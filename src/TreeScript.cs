@@ -25,8 +25,8 @@ public class TreeScript : MonoBehaviour {
             var scaleVar = Random.Range(.7f, 1.5f);
             a.transform.localScale = Vector3.Scale(a.transform.localScale, new Vector3(scaleVar, scaleVar, scaleVar));
             // Copies the layer so the same cameras that see the backdrop also render the trees.
-            a.layer = (int)gameObject.layer;
-            a.transform.Find("Tree").gameObject.layer = (int)gameObject.layer;
+            a.layer = gameObject.layer;
+            a.transform.Find("Tree").gameObject.layer = gameObject.layer;
             treePiece++;
         }
 
@@ -41,8 +41,8 @@ public class TreeScript : MonoBehaviour {
             a.transform.localPosition = Vector3.Lerp(v2.transform.localPosition, v3.transform.localPosition, Random.Range(0.0f, 1.0f));
             var scaleVar = Random.Range(.7f, 1.5f);
             a.transform.localScale = Vector3.Scale(a.transform.localScale, new Vector3(scaleVar, scaleVar, scaleVar));
-            a.layer = (int)gameObject.layer;
-            a.transform.Find("Tree").gameObject.layer = (int)gameObject.layer;
+            a.layer = gameObject.layer;
+            a.transform.Find("Tree").gameObject.layer = gameObject.layer;
             treePiece++;
         }
     }
