@@ -39,9 +39,9 @@ public class CurrentModifiersUI : MonoBehaviour
 	public void Show()
 	{
 		this.canvas.enabled = true;
-		foreach (GameObject gameObject in this.instantiatedImages)
+		foreach (GameObject icon in this.instantiatedImages)
 		{
-			UnityEngine.Object.Destroy(gameObject);
+			UnityEngine.Object.Destroy(icon);
 		}
 		this.sprites.Clear();
 		this.instantiatedImages.Clear();
@@ -54,18 +54,18 @@ public class CurrentModifiersUI : MonoBehaviour
 			{
 				ModifierSettings modifierSettings = settings[j];
 				// One flag per player. If every flag is false, this setting gets no icon.
-				bool[] array = modifierSettingsGroup.IsSetToNonDefaultAndReturnImageIfSoGetImage_Ball(modifierSettings);
-				bool flag = false;
-				for (int l = 0; l < array.Length; l++)
+				bool[] forPlayers = modifierSettingsGroup.IsSetToNonDefaultAndReturnImageIfSoGetImage_Ball(modifierSettings);
+				bool anyPlayer = false;
+				for (int l = 0; l < forPlayers.Length; l++)
 				{
-					flag |= array[l];
+					anyPlayer |= forPlayers[l];
 				}
-				if (flag)
+				if (anyPlayer)
 				{
 					this.sprites.Add(new CurrentModifiersUI.SpriteAndPlayerCombo
 					{
 						sprite = modifierSettings.iconEtc,
-						forPlayers = array,
+						forPlayers = forPlayers,
 						ballModifier = true
 					});
 				}
@@ -88,16 +88,16 @@ public class CurrentModifiersUI : MonoBehaviour
 		}
 		foreach (CurrentModifiersUI.SpriteAndPlayerCombo spriteAndPlayerCombo in this.sprites)
 		{
-			GameObject instance = UnityEngine.Object.Instantiate<GameObject>(this.currentModifierIconPrefab);
+			GameObject icon = UnityEngine.Object.Instantiate<GameObject>(this.currentModifierIconPrefab);
 			// Passing false keeps the prefab's local layout instead of its world position.
-			instance.transform.SetParent(base.transform, false);
-			Image component = instance.GetComponent<Image>();
+			icon.transform.SetParent(base.transform, false);
+			Image image = icon.GetComponent<Image>();
 			// Icons with no sprite keep the prefab's default image.
 			if (spriteAndPlayerCombo.sprite != null)
 			{
-				component.sprite = spriteAndPlayerCombo.sprite;
+				image.sprite = spriteAndPlayerCombo.sprite;
 			}
-			MultiplePlayerSelect componentInChildren = instance.GetComponentInChildren<MultiplePlayerSelect>();
+			MultiplePlayerSelect playerSelect = icon.GetComponentInChildren<MultiplePlayerSelect>();
 			// Ball icons mark the players who have the setting. World icons apply to everyone, so
 			// they have no border.
 			if (spriteAndPlayerCombo.ballModifier)
@@ -105,14 +105,14 @@ public class CurrentModifiersUI : MonoBehaviour
 				// The array index is the player index.
 				for (int j = 0; j < spriteAndPlayerCombo.forPlayers.Length; j++)
 				{
-					componentInChildren.SetPlayer(spriteAndPlayerCombo.forPlayers[j], j);
+					playerSelect.SetPlayer(spriteAndPlayerCombo.forPlayers[j], j);
 				}
 			}
 			else
 			{
-				componentInChildren.SetAllBorder(false);
+				playerSelect.SetAllBorder(false);
 			}
-			this.instantiatedImages.Add(instance);
+			this.instantiatedImages.Add(icon);
 		}
 	}
 

@@ -72,15 +72,15 @@ public class GameModes : MonoBehaviour
         }
 
         /// <summary>
-        /// Runs per frame for each mode entry; flag1 means this entry has focus, and flag2 means it
-        /// is the active mode.
+        /// Runs per frame for each mode entry; focused means this entry has focus, and active means
+        /// it is the active mode.
         /// </summary>
         public void Update()
         {
-            bool flag1 = GameModesUI.instance.currentSelectable == toggle;
-            bool flag2 = GameModes.instance.currentMode == this;
+            bool focused = GameModesUI.instance.currentSelectable == toggle;
+            bool active = GameModes.instance.currentMode == this;
 
-            if (flag1)
+            if (focused)
             {
                 if (GameController.instance.controller.r2 || GameController.instance.controller.x)
                 {
@@ -109,7 +109,7 @@ public class GameModes : MonoBehaviour
             {
                 // The active but unfocused entry keeps a distinct tint so the current choice stays
                 // visible.
-                if (!flag1 && flag2)
+                if (!focused && active)
                 {
                     toggle.targetGraphic.color = GameModesUI.instance.selectedAndNotFocussedColor;
                 }

@@ -9,7 +9,6 @@ public class ModifiersGUI : MonoBehaviour
 
     void OnGUI()
     {
-        bool flag = true;
         if (GUILayout.Button("Reload"))
         {
             GameController.instance.Reset();
@@ -62,7 +61,7 @@ public class ModifiersGUI : MonoBehaviour
                             }
                         }
 
-                        selectedAnyInGroup = selectedAnyInGroup | flag;
+                        selectedAnyInGroup = true;
                     }
 
                     if (!ms.custom)

@@ -26,10 +26,10 @@ public class ScoreController : MonoBehaviour
 
     public void CalculateRanks()
     {
-        PlayerRanker[] components = WorldModifiersList.instance.GetComponents<PlayerRanker>();
-        for (int i = 0; i < components.Length; i++)
+        PlayerRanker[] rankers = WorldModifiersList.instance.GetComponents<PlayerRanker>();
+        for (int i = 0; i < rankers.Length; i++)
         {
-            PlayerRanker playerRanker = components[i];
+            PlayerRanker playerRanker = rankers[i];
             if (playerRanker.enabled)
             {
                 playerRanker.CalcRanks();
@@ -38,10 +38,10 @@ public class ScoreController : MonoBehaviour
                 break;
             }
         }
-        PointsDistributor[] components2 = WorldModifiersList.instance.GetComponents<PointsDistributor>();
-        for (int j = 0; j < components2.Length; j++)
+        PointsDistributor[] distributors = WorldModifiersList.instance.GetComponents<PointsDistributor>();
+        for (int j = 0; j < distributors.Length; j++)
         {
-            PointsDistributor pointsDistributor = components2[j];
+            PointsDistributor pointsDistributor = distributors[j];
             if (pointsDistributor.enabled)
             {
                 pointsDistributor.CalculatePoints(this.ranking);
@@ -52,10 +52,10 @@ public class ScoreController : MonoBehaviour
 
     public void CalculateNewScores()
     {
-        PointsDistributor[] components = WorldModifiersList.instance.GetComponents<PointsDistributor>();
-        for (int i = 0; i < components.Length; i++)
+        PointsDistributor[] distributors = WorldModifiersList.instance.GetComponents<PointsDistributor>();
+        for (int i = 0; i < distributors.Length; i++)
         {
-            PointsDistributor pointsDistributor = components[i];
+            PointsDistributor pointsDistributor = distributors[i];
             if (pointsDistributor.enabled)
             {
                 pointsDistributor.AwardPoints(this.ranking);

@@ -27,26 +27,26 @@ public class Scoreboard : MonoBehaviour
 
     public int[] GetTotalScoreRanks()
     {
-        int[] array = new int[]
+        int[] ranks = new int[]
         {
             0,
             1,
             2,
             3
         };
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < ranks.Length; i++)
         {
-            for (int j = i + 1; j < array.Length; j++)
+            for (int j = i + 1; j < ranks.Length; j++)
             {
-                if (GameController.instance.balls[array[i]].score < GameController.instance.balls[array[j]].score)
+                if (GameController.instance.balls[ranks[i]].score < GameController.instance.balls[ranks[j]].score)
                 {
-                    int num = array[i];
-                    array[i] = array[j];
-                    array[j] = num;
+                    int temp = ranks[i];
+                    ranks[i] = ranks[j];
+                    ranks[j] = temp;
                 }
             }
         }
-        return array;
+        return ranks;
     }
 
     public void DisplayNewRanks()
