@@ -26,7 +26,7 @@ public class SavedGameModes : MonoBehaviour
     {
         get
         {
-            return Application.persistentDataPath + "/Presets";
+            return Application.persistentDataPath + "/" + FOLDER;
         }
     }
 
@@ -37,16 +37,13 @@ public class SavedGameModes : MonoBehaviour
         {
             System.IO.Directory.CreateDirectory(this.Folder);
         }
-        Debug.LogFormat("Loading presets from {0}...", new object[]
-        {
-            this.Folder
-        });
+        Debug.LogFormat("Loading presets from {0}...", this.Folder);
         string[] files = System.IO.Directory.GetFiles(this.Folder);
         for (int i = 0; i < files.Length; i++)
         {
-            string text = files[i];
+            string file = files[i];
             GameMode gameMode;
-            using (System.IO.FileStream streamReader = System.IO.File.OpenRead(text))
+            using (System.IO.FileStream streamReader = System.IO.File.OpenRead(file))
             {
                 System.Xml.XmlReaderSettings settings = new System.Xml.XmlReaderSettings();
                 settings.XmlResolver = null;
@@ -54,15 +51,12 @@ public class SavedGameModes : MonoBehaviour
             }
             gameMode.isCustom = true;
             this.presets.Add(gameMode);
-            int num = Mathf.Max(text.LastIndexOf("/"), text.LastIndexOf("\\")) + 1;
-            int num2 = text.LastIndexOf(".");
-            this.AddToPresets(text.Substring(num, num2 - num), gameMode, false);
+            int nameStart = Mathf.Max(file.LastIndexOf("/"), file.LastIndexOf("\\")) + 1;
+            int nameEnd = file.LastIndexOf(".");
+            this.AddToPresets(file.Substring(nameStart, nameEnd - nameStart), gameMode, false);
         }
         GameModesUI.instance.BuildUI();
-        Debug.LogFormat("Loaded {0} presets!", new object[]
-        {
-            this.presets.Count
-        });
+        Debug.LogFormat("Loaded {0} presets!", this.presets.Count);
     }
 
     public void Save(string filename, GameMode mode)
@@ -76,13 +70,9 @@ public class SavedGameModes : MonoBehaviour
         {
             this.xml.Serialize(fileStream, mode);
         }
-        GameModes.Settings item = this.AddToPresets(filename, mode, true);
-        Debug.LogFormat("Saved preset {0} with list length {1}", new object[]
-        {
-            filename,
-            mode.modifierValues.Length
-        });
-        base.StartCoroutine(this.WTFRoutineForGrabbingToggle(item));
+        GameModes.Settings preset = this.AddToPresets(filename, mode, true);
+        Debug.LogFormat("Saved preset {0} with list length {1}", filename, mode.modifierValues.Length);
+        base.StartCoroutine(this.WTFRoutineForGrabbingToggle(preset));
     }
 
     private IEnumerator WTFRoutineForGrabbingToggle(GameModes.Settings preset)
@@ -102,18 +92,18 @@ public class SavedGameModes : MonoBehaviour
         GameModes.Settings settings = new GameModes.Settings();
         settings.description = name;
         settings.mode = mode;
-        if (!GameModes.instance.modes.Any((GameModes.Settings m) => m.description.Equals(name)))
+        if (!GameModes.instance.modes.Any(m => m.description.Equals(name)))
         {
             GameModes.instance.modes.Add(settings);
         }
         else
         {
-            GameModes.Settings settings2 = this.Find(name);
-            if (settings2 != null)
+            GameModes.Settings existing = this.Find(name);
+            if (existing != null)
             {
-                settings2.mode = mode;
+                existing.mode = mode;
             }
-            settings = settings2;
+            settings = existing;
         }
         if (redraw)
         {
@@ -128,10 +118,10 @@ public class SavedGameModes : MonoBehaviour
         if (settings != null)
         {
             GameModes.instance.modes.Remove(settings);
-            string text = this.Folder + "/" + filename + ".preset";
-            if (System.IO.File.Exists(text))
+            string path = this.Folder + "/" + filename + ".preset";
+            if (System.IO.File.Exists(path))
             {
-                System.IO.File.Delete(text);
+                System.IO.File.Delete(path);
             }
             GameModesUI.instance.BuildUI();
             GameModesUI.instance.first.Select();
@@ -140,6 +130,6 @@ public class SavedGameModes : MonoBehaviour
 
     private GameModes.Settings Find(string name)
     {
-        return GameModes.instance.modes.Find((GameModes.Settings m) => m.description.Equals(name) && m.mode.isCustom);
+        return GameModes.instance.modes.Find(m => m.description.Equals(name) && m.mode.isCustom);
     }
 }
