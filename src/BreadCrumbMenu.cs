@@ -22,7 +22,7 @@ public class BreadCrumbMenu : MonoBehaviour
     void Start()
     {
         // Assumes at least 4 breadcrumb buttons, 4 panels and 4 focusOnOpen entries.
-        for (int i = 0; i <= 3; i++)
+        for (int i = 0; i <= CUSTOM_GAME_MENU_NAVIGATE_MAX; i++)
         {
             this.selectedButtonColor[i] = this.breadCrumbButtons[i].image.color;
             this.nonSelectedButtonColor[i] = this.breadCrumbButtons[i].image.color;

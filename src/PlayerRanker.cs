@@ -16,8 +16,7 @@ public class PlayerRanker : WorldModifier
 		LowestScore,
 	};
 	/// <summary>
-	/// Ranking criteria in priority order. Later entries presumably break ties left by earlier
-	/// ones.
+	/// Ranking criteria in priority order. Later entries break ties left by earlier ones.
 	/// </summary>
 	public RankingType[] rankingPriority;
 
